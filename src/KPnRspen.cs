@@ -50,13 +50,15 @@ namespace KPnRspenBD
         private string g_valueA;
         private string g_valueB;
         /// <summary>
-        /// Stores both values so InicializaServer can rebuild the channel later, then replaces the
-        /// current channel without closing the old one.
+        /// Stores both values so InicializaServer can rebuild the channel later, then aborts the
+        /// current channel and replaces it.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+                ((IClientChannel)com).Abort();
             com = new ServiceWrapper<IBridgeWcfService>(valueA, valueB).Channel;
         }
 
