@@ -34,7 +34,7 @@ namespace KPnRspenBD
         /// </summary>
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_servicio);
             // ProgramLogin returns 0 on a communication or timeout failure, so a failed reconnect
             // does not throw here; the retried call that follows then raises its own exception.
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1) 
@@ -47,19 +47,19 @@ namespace KPnRspenBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_servicio;
         /// <summary>
         /// Stores both values so InicializaServer can rebuild the channel later, then aborts the
         /// current channel and replaces it.
         /// </summary>
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string servidor, string servicio)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_servidor = servidor;
+            g_servicio = servicio;
             if (com != null)
                 ((IClientChannel)com).Abort();
-            com = new ServiceWrapper<IBridgeWcfService>(valueA, valueB).Channel;
+            com = new ServiceWrapper<IBridgeWcfService>(servidor, servicio).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
