@@ -1,5 +1,4 @@
 using System;
-using System.Data.Common;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
 using KactusDiscovery;
@@ -130,7 +129,7 @@ namespace KPnRspenBD
                 Params = "";
 
             object[] StParams;
-            if (Params is object[] && !(Params is DBNull))
+            if (Params is object[])
                 StParams = (object[])Params;
             else
             {
@@ -491,8 +490,7 @@ namespace KPnRspenBD
             try
             {
                 object[] pData_Tmp = (object[])pDataIN;
-                int iRetorno = com.GenerarRMT(pData_Tmp);
-                return iRetorno;
+                return com.GenerarRMT(pData_Tmp);
             }
             catch (FaultException ex)
             {
